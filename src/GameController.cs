@@ -127,7 +127,7 @@ public class GameController : MonoSingleton<GameController>
         //если авторизация была успешной
         if (SocialController.Authenticated)
             //отправляем рекорд
-            SocialController.ReportScore(MonoSingleton<GUIController>.Instance.Record);
+            MonoSingleton<NativeCommon>.Instance.SubmitScore(MonoSingleton<GUIController>.Instance.Record);
 
         //создаём нака перед всем остальным
         _player = CreatePlayer();
@@ -298,7 +298,7 @@ public class GameController : MonoSingleton<GameController>
         Rate.OnGameOver();
         
         if (_recordScore < MonoSingleton<GUIController>.Instance.Record)
-            SocialController.ReportScore(MonoSingleton<GUIController>.Instance.Record);
+            MonoSingleton<NativeCommon>.Instance.SubmitScore(MonoSingleton<GUIController>.Instance.Record);
 
         MonoSingleton<GUIController>.Instance.OpenMain();
 

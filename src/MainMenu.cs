@@ -196,7 +196,7 @@ public class MainMenu : MonoBehaviour
 	{
 		// Special mode shows when not all players are open and one of these holds: an unlock is
 		// pending, a reward is available, or a gift is positive.
-		PlayButton.EMode emode = ((MonoSingleton<GUIController>.Instance.Players.AllOpen || (!PlayersMenu.IsUnlockCase && !AdsController.RewardCase() && Gift.GiftValue <= 0)) ? PlayButton.EMode.Normal : PlayButton.EMode.Special);
+		PlayButton.EMode emode = ((MonoSingleton<GUIController>.Instance.Players.AllOpen || (!PlayersMenu.IsUnlockCase && !AdsController.RewardCase() && Gift.GiftValue <= 0)) ? PlayButton.EMode.Default : PlayButton.EMode.Special);
 		this._playButton.SetMode(emode);
 		foreach (MonoBehaviour monoBehaviour in this._bigButtons)
 		{

@@ -135,7 +135,7 @@ public class NativeCommon : MonoSingleton<NativeCommon>
     {
         Application.OpenURL (url);
         // The callback always receives true, whether or not the URL opened.
-        callback.Invoke (true);
+        if (callback != null) callback.Invoke (true);
     }
 #endregion ExternalApp
 
@@ -197,7 +197,7 @@ public class NativeCommon : MonoSingleton<NativeCommon>
     }
 
     public void RateDialog(){
-        StoreReview.RequestRating();
+        StoreReview.RequestRating(Rate.OnAlertButton);
     }
 
     public void OpenOtherAppsHop ()

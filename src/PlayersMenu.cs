@@ -435,8 +435,8 @@ public class PlayersMenu : Window
 		this.pagesInMove = true;
 		float num = (float)this._currentPage;
 		this._currentPage += direction;
-		// At either end the page is clamped, no tween runs, and pagesInMove stays true because
-		// EndMovePage is never called.
+		// At either end the page is clamped and the tween runs in place, so its EndMovePage still
+		// clears pagesInMove once the swipe's release has passed.
 		if (this._currentPage < 0)
 		{
 			this._currentPage = 0;
@@ -445,7 +445,6 @@ public class PlayersMenu : Window
 		{
 			this._currentPage = this._pagesCount - 1;
 		}
-		else
 		{
 			this.SwitchPageMarker(num, (float)this._currentPage);
 			iTween.ValueTo(base.gameObject, iTween.Hash(new object[]

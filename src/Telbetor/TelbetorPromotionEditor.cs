@@ -1,0 +1,46 @@
+using System;
+using UnityEngine;
+
+namespace Telbetor
+{
+    /// <summary>
+    /// Prints each call and answers as a device that has no promotion to show, outside the GDPR
+    /// countries; answers are queued for Update like the Android ones.
+    /// </summary>
+    internal class TelbetorPromotionEditor : TelbetorPromotionInterface
+    {
+        public void Initialize()
+        {
+            Debug.Log("[Telbetor] Initialize");
+        }
+
+        public void ShowTelbetorPromo(Action onClosed, Action<int> onResult)
+        {
+            Debug.Log("[Telbetor] ShowTelbetorPromo: no promotion");
+            UnityMainThreadExecuter.Instance.RunInUpdate(() =>
+            {
+                onResult((int)TelbetorPromo.OnPromotionResultArgs.PromotionResultEnum.PROMOTION_FAILED_UNDEFINED_ERROR);
+            });
+        }
+
+        public void ShowGDPR(Action<bool> onResult)
+        {
+            Debug.Log("[Telbetor] ShowGDPR: not in a GDPR country, no consent given");
+            UnityMainThreadExecuter.Instance.RunInUpdate(() =>
+            {
+                onResult(false);
+            });
+        }
+
+        public bool IsInGDPRCountry()
+        {
+            Debug.Log("[Telbetor] IsInGDPRCountry: false");
+            return false;
+        }
+
+        public void RemoveSquare()
+        {
+            Debug.Log("[Telbetor] RemoveSquare");
+        }
+    }
+}
