@@ -19,15 +19,17 @@ namespace Telbetor
             Debug.Log("[Telbetor] ShowTelbetorPromo: no promotion");
             UnityMainThreadExecuter.Instance.RunInUpdate(() =>
             {
+                Debug.Log("[Telbetor] promotion result: PROMOTION_FAILED_UNDEFINED_ERROR");
                 onResult((int)TelbetorPromo.OnPromotionResultArgs.PromotionResultEnum.PROMOTION_FAILED_UNDEFINED_ERROR);
             });
         }
 
         public void ShowGDPR(Action<bool> onResult)
         {
-            Debug.Log("[Telbetor] ShowGDPR: not in a GDPR country, no consent given");
+            Debug.Log("[Telbetor] ShowGDPR");
             UnityMainThreadExecuter.Instance.RunInUpdate(() =>
             {
+                Debug.Log("[Telbetor] GDPR result: refused");
                 onResult(false);
             });
         }
