@@ -50,7 +50,6 @@ public class iTween : MonoBehaviour
         tween._kind = kind;
         tween._args = args;
         tween._time = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;
-        tween._elapsed = args.Contains("delay") ? -Convert.ToSingle(args["delay"]) : 0f;
         tween._local = args.Contains("islocal") && (bool)args["islocal"];
         tween._ease = args.Contains("easetype") ? Parse<EaseType>(args["easetype"]) : EaseType.linear;
         tween._loop = args.Contains("looptype") ? Parse<LoopType>(args["looptype"]) : LoopType.none;
@@ -61,7 +60,7 @@ public class iTween : MonoBehaviour
         return value is string name ? Enum.Parse<T>(name, true) : (T)value;
     }
 
-    // Start values are read when the tween begins (after its delay), as the object is then.
+    // Start values are read when the tween begins (its first Update), as the object is then.
     private void Begin()
     {
         _begun = true;
@@ -131,7 +130,6 @@ public class iTween : MonoBehaviour
     {
         if (_stopped) return;
         _elapsed += Time.deltaTime;
-        if (_elapsed < 0f) return;
         if (!_begun) Begin();
 
         float p = _time > 0f ? Math.Min(_elapsed / _time, 1f) : 1f;
@@ -142,11 +140,11 @@ public class iTween : MonoBehaviour
         else
         {
             Write(value);
-            if (_args.Contains("onupdate")) Send("onupdate", _args["onupdateparams"]);
+            Send("onupdate", null);
         }
 
         if (_elapsed < _time) return;
-        Send("oncomplete", _args["oncompleteparams"]);
+        Send("oncomplete", null);
         if (_stopped) return;
         if (_loop == LoopType.none)
         {

@@ -9,10 +9,6 @@ namespace Fyber
     {
         public static void Start(string appId)
         {
-            // a fresh start forgets ads of an earlier scene
-            Interstitial.Available.Clear();
-            Rewarded.Available.Clear();
-            Banner.Shown.Clear();
             Console.WriteLine("[Ads] FairBid started: " + appId);
         }
 
@@ -25,7 +21,7 @@ namespace Fyber
     public static class Banner
     {
         private static BannerListener _listener;
-        internal static readonly HashSet<string> Shown = new HashSet<string>();
+        private static readonly HashSet<string> _shown = new HashSet<string>();
 
         public static void SetBannerListener(BannerListener listener)
         {
@@ -36,86 +32,103 @@ namespace Fyber
         {
             _listener?.OnRequestStart(placementId);
             _listener?.OnLoad(placementId);
-            Shown.Add(placementId);
+            _shown.Add(placementId);
             Console.WriteLine("[Ads] Banner shown: " + placementId);
             _listener?.OnShow(placementId, new ImpressionData());
         }
 
         public static void Destroy(string placementId)
         {
-            if (Shown.Remove(placementId))
+            if (_shown.Remove(placementId))
                 Console.WriteLine("[Ads] Banner removed: " + placementId);
+        }
+    }
+
+    // The placements of one ad format: requested ones are available; a show runs the listener's show and hide.
+    internal class Placements
+    {
+        private readonly string _format;
+        private readonly HashSet<string> _available = new HashSet<string>();
+        internal AdListener Listener;
+
+        internal Placements(string format)
+        {
+            _format = format;
+        }
+
+        internal void Request(string placementId)
+        {
+            Listener?.OnRequestStart(placementId);
+            _available.Add(placementId);
+            Listener?.OnAvailable(placementId);
+        }
+
+        internal bool IsAvailable(string placementId)
+        {
+            return _available.Contains(placementId);
+        }
+
+        internal void Show(string placementId, Action watched = null)
+        {
+            if (!IsAvailable(placementId))
+            {
+                Listener?.OnShowFailure(placementId, new ImpressionData());
+                return;
+            }
+            Console.WriteLine("[Ads] " + _format + " shown: " + placementId);
+            Listener?.OnShow(placementId, new ImpressionData());
+            watched?.Invoke();
+            Listener?.OnHide(placementId);
         }
     }
 
     public static class Interstitial
     {
-        internal static readonly HashSet<string> Available = new HashSet<string>();
-        private static InterstitialListener _listener;
+        private static readonly Placements _ads = new Placements("Interstitial");
 
         public static void SetInterstitialListener(InterstitialListener listener)
         {
-            _listener = listener;
+            _ads.Listener = listener;
         }
 
         public static void Request(string placementId)
         {
-            _listener?.OnRequestStart(placementId);
-            Available.Add(placementId);
-            _listener?.OnAvailable(placementId);
+            _ads.Request(placementId);
         }
 
         public static bool IsAvailable(string placementId)
         {
-            return Available.Contains(placementId);
+            return _ads.IsAvailable(placementId);
         }
 
         public static void Show(string placementId)
         {
-            if (!Available.Contains(placementId))
-            {
-                _listener?.OnShowFailure(placementId, new ImpressionData());
-                return;
-            }
-            Console.WriteLine("[Ads] Interstitial shown: " + placementId);
-            _listener?.OnShow(placementId, new ImpressionData());
-            _listener?.OnHide(placementId);
+            _ads.Show(placementId);
         }
     }
 
     public static class Rewarded
     {
-        internal static readonly HashSet<string> Available = new HashSet<string>();
-        private static RewardedListener _listener;
+        private static readonly Placements _ads = new Placements("Rewarded video");
 
         public static void SetRewardedListener(RewardedListener listener)
         {
-            _listener = listener;
+            _ads.Listener = listener;
         }
 
         public static void Request(string placementId)
         {
-            _listener?.OnRequestStart(placementId);
-            Available.Add(placementId);
-            _listener?.OnAvailable(placementId);
+            _ads.Request(placementId);
         }
 
         public static bool IsAvailable(string placementId)
         {
-            return Available.Contains(placementId);
+            return _ads.IsAvailable(placementId);
         }
 
         public static void Show(string placementId)
         {
-            if (!Available.Contains(placementId))
-            {
-                _listener?.OnShowFailure(placementId, new ImpressionData());
-                return;
-            }
-            Console.WriteLine("[Ads] Rewarded video shown: " + placementId);
-            _listener?.OnShow(placementId, new ImpressionData());
-            _listener?.OnCompletion(placementId, true);
-            _listener?.OnHide(placementId);
+            _ads.Show(placementId, () => ((RewardedListener)_ads.Listener)?.OnCompletion(placementId, true));
         }
     }
 }

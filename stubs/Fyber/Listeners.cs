@@ -1,4 +1,4 @@
-// Stand-in for Fyber FairBid's listener interfaces and impression data, with the methods the game implements.
+// Stand-in for Fyber FairBid's listener interfaces and impression data, with the methods the stand-in calls.
 namespace Fyber
 {
     public class ImpressionData
@@ -7,33 +7,26 @@ namespace Fyber
 
     public interface BannerListener
     {
-        void OnError(string placementId, string error);
+        void OnRequestStart(string placementId);
         void OnLoad(string placementId);
         void OnShow(string placementId, ImpressionData impressionData);
-        void OnClick(string placementId);
-        void OnRequestStart(string placementId);
     }
 
-    public interface InterstitialListener
+    public interface AdListener
     {
-        void OnShow(string placementId, ImpressionData impressionData);
-        void OnClick(string placementId);
-        void OnHide(string placementId);
-        void OnShowFailure(string placementId, ImpressionData impressionData);
-        void OnAvailable(string placementId);
-        void OnUnavailable(string placementId);
         void OnRequestStart(string placementId);
+        void OnAvailable(string placementId);
+        void OnShow(string placementId, ImpressionData impressionData);
+        void OnShowFailure(string placementId, ImpressionData impressionData);
+        void OnHide(string placementId);
     }
 
-    public interface RewardedListener
+    public interface InterstitialListener : AdListener
     {
-        void OnShow(string placementId, ImpressionData impressionData);
-        void OnClick(string placementId);
-        void OnHide(string placementId);
-        void OnShowFailure(string placementId, ImpressionData impressionData);
-        void OnAvailable(string placementId);
-        void OnUnavailable(string placementId);
+    }
+
+    public interface RewardedListener : AdListener
+    {
         void OnCompletion(string placementId, bool userRewarded);
-        void OnRequestStart(string placementId);
     }
 }

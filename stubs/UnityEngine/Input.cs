@@ -58,8 +58,6 @@ namespace UnityEngine
     {
         public static float deltaTime => Engine.inFixed ? fixedDeltaTime : 1 / 60f;
         public static float fixedDeltaTime => 0.02f;
-        public static float time => (float)(Engine.inFixed ? Engine.fixedTime : Engine.time);
-        public static int frameCount => Engine.frame;
     }
 
     public static class Screen

@@ -6,8 +6,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-
     public class PhysicsMaterial2D : Object
     {
         public float friction = 0.4f, bounciness;
@@ -27,10 +25,8 @@ namespace UnityEngine
             set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-            push += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
-        public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force) =>
-            spin += torque / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
+        public void AddForce(Vector2 force) => push += force / mass * Time.fixedDeltaTime;
+        public void AddTorque(float torque) => spin += torque / mass * Time.fixedDeltaTime;
 
         internal void Move(float dt)
         {

@@ -70,7 +70,6 @@ namespace UnityEngine
             p?.kids.Add(this);
         }
 
-        public int childCount => kids.Count;
         public Transform GetChild(int index) => kids[index];
         public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 
