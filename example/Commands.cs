@@ -86,13 +86,21 @@ public static class Commands
         Engine.Frame();
     }
 
-    // Screen point of the named active object's collider centre (colliders here have no offset).
+    // Screen point of the named active object's collider centre; one that lies off the screen
+    // cannot be touched.
     private static Vector2? Find(string name)
     {
+        bool offScreen = false;
         foreach (GameObject go in Engine.Objects)
             if (go != null && go.name == name && Active(go))
-                return (Vector2)Camera.main.WorldToScreenPoint(go.transform.position);
-        Console.WriteLine("no active object named " + name);
+            {
+                Collider2D collider = go.GetComponent<Collider2D>();
+                Vector2 point = Camera.main.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position);
+                if (point.x >= 0f && point.x <= Screen.width && point.y >= 0f && point.y <= Screen.height)
+                    return point;
+                offScreen = true;
+            }
+        Console.WriteLine(offScreen ? name + " is off the screen" : "no active object named " + name);
         return null;
     }
 

@@ -489,10 +489,15 @@ public static class Scene
         return menu;
     }
 
-    // A window's close button (Window.Start pins it to the top right corner), hidden until it opens.
+    // A window's close button (Window.Start pins it to the top right corner, so its art and collider
+    // lie below and left of that point), hidden until it opens.
     private static GameObject Close(string name, GameObject parent, Window window)
     {
         GameObject go = Button<BlinkButton>(name, "close", parent, 0f, 0f, 1.4f, window, "OnCloseUp").gameObject;
+        Sprite corner = Sprite.Create(new Texture2D(140, 140), new Rect(0, 0, 140, 140), Vector2.one, 100f);
+        corner.name = "close";
+        go.GetComponent<SpriteRenderer>().sprite = corner;
+        go.GetComponent<BoxCollider2D>().offset = new Vector2(-0.7f, -0.7f);
         go.SetActive(false);
         return go;
     }

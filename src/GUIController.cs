@@ -198,6 +198,7 @@ public class GUIController : MonoSingleton<GUIController>
 		IncreaseValue(EGUI.Mushroom, -Players.CurrentPrice);
 
 		Players.UnlockPlayer(true, Players.OpenPlayers);
+		((MushroomCounter)_guiCounters[2]).Increase(0, Players.CurrentPrice);
 
 		if (Players.AllOpen)
 		{

@@ -43,7 +43,7 @@ public abstract unsafe class GameTest : IDisposable
         Console.SetOut(Console0);
         File.Delete(_prefs);
         if (!ErrorsExpected)
-            Assert.DoesNotMatch(new Regex(@"^\w*Exception: |couldn't be|has no receiver|^no active|^no free|^unknown command",
+            Assert.DoesNotMatch(new Regex(@"^\w*Exception: |couldn't be|has no receiver|^no active|^no free|^unknown command| is off the screen$",
                 RegexOptions.Multiline), Output);
     }
 

@@ -161,6 +161,7 @@ public class JobTests : GameTest
         Play("tap SkinButton", "wait 1");
         Assert.False(Shown("SkinButton"));
         Assert.Equal(2, Saved("Mushrooms"));
+        Assert.Equal("2/30", Text("Mushrooms"));
         Assert.Equal("2/18", Text("PlayersCount"));
         Assert.Equal(1, Saved("CurrentPlayer"));
         Assert.StartsWith("skin1", Sprite("Player(Clone)"));

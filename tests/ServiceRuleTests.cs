@@ -165,7 +165,7 @@ public class ServiceRuleTests : GameTest
         Assert.True(Shown("PlayButton") && !Shown("PlayersClose"));
         Play("tap PlayersButton", "wait 1.5", "key S", "wait 0.5", "key S", "wait 0.5", "swipe -300", "wait 0.5");
         Assert.Equal(-11.5f, Obj("PlayersGrid").transform.localPosition.x, 2);
-        Play("tap PlayerButton0", "wait 1");
+        Play("key A", "wait 0.5", "tap PlayerButton0", "wait 1");
         Assert.True(Shown("PlayButton") && !Shown("PlayersClose"));
     }
 
@@ -289,6 +289,7 @@ public class ServiceRuleTests : GameTest
         Assert.True(Shown("NoAdsButton") && Shown("RestoreButton"));
         Play("tap", "wait 3");
         Assert.Contains("[Telbetor] ShowTelbetorPromo: no promotion", Lines);
+        Die();
         PlayGames(4);
         Assert.Contains("[Ads] Banner shown: 1111", Lines);
         Assert.Contains("[Ads] Interstitial shown: 2222", Lines);
