@@ -20,7 +20,7 @@ public class EncryptedVariables
         private float offset;
 
         //значение с учётом смещения
-        private float value;
+        private double value;
 
         #endregion
 
@@ -47,7 +47,7 @@ public class EncryptedVariables
         /// <returns>Значение с учётом смещения</returns>
         public float GetValue()
         {
-            float value = this.value - offset;
+            float value = (float)(this.value - offset);
 
             return value;
         }

@@ -61,6 +61,8 @@ public class Flag : MonoBehaviour
 		if (gameObject.activeSelf)
 		{
 			iTween.Stop(gameObject);
+			// A show tween stopped here never completes, so the flag counts as shown from now on.
+			_isShowed = true;
 			Tween(_initialPositionX);
 		}
 	}

@@ -160,7 +160,7 @@ public class GameController : MonoSingleton<GameController>
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-#if UNITY_IPHONE
+#if UNITY_ANDROID
                 Application.Quit();
 #endif
             }

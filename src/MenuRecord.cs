@@ -24,9 +24,7 @@ public class MenuRecord : MonoBehaviour
 	public void SetValue(int value, bool record)
 	{
 		this.Localize();
-		// The record format is always used here even when record is false; Reset later picks the
-		// format by _recordCase.
-		this._textMesh.text = string.Format(this._recordFormat, value);
+		this._textMesh.text = string.Format(record ? this._recordFormat : this._simpleFormat, value);
 		// IsInvoking guards against stacking repeated Blink calls when a record is set more than
 		// once.
 		if (record && !base.IsInvoking())

@@ -150,7 +150,10 @@ public class Player : MonoSingleton<Player>
             _cachedRenderer.sprite = sprite;
             Saving.SetValue ("CurrentPlayer", number);
             if(newSkin)
+            {
+                StopAllCoroutines ();
                 StartCoroutine (BlinkInMenu ());
+            }
         }
     }
 

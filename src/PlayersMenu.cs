@@ -290,20 +290,15 @@ public class PlayersMenu : Window
 
 	public void UnlockPlayer(bool byUser, int index)
 	{
-		// The non-social unlock runs once for each social number that differs from index. With two
-		// or more entries it repeats, but Unlocked stops a double count; with no entries it never
-		// unlocks.
-		for (int i = 0; i < this._facebookNumber.Length; i++)
+		// Social buttons are not unlocked by count.
+		if (Array.IndexOf(this._facebookNumber, index) < 0)
 		{
-			if (index != this._facebookNumber[i])
+			PlayerButton playerButton = this._playersButtons[index];
+			if (!playerButton.Unlocked)
 			{
-				PlayerButton playerButton = this._playersButtons[index];
-				if (!playerButton.Unlocked)
-				{
-					playerButton.Unlocked = true;
-					playerButton.CachedRenderer.sprite = MonoSingleton<PlayerSprites>.Instance.MainSprites(index, false);
-					MonoSingleton<GUIController>.Instance.Main.Players.IncreaseValue();
-				}
+				playerButton.Unlocked = true;
+				playerButton.CachedRenderer.sprite = MonoSingleton<PlayerSprites>.Instance.MainSprites(index, false);
+				MonoSingleton<GUIController>.Instance.Main.Players.IncreaseValue();
 			}
 		}
 		if (byUser)
@@ -312,14 +307,13 @@ public class PlayersMenu : Window
 			PlayersMenu.IsUnlockCase = false;
 			int openPlayers = this.OpenPlayers;
 			this.OpenPlayers = openPlayers + 1;
-			// After a user unlock, the count skips at most one social slot that follows it.
+			// After a user unlock, the count skips the social slots that follow it, as in Awake.
 			for (int j = 0; j < this._facebookNumber.Length; j++)
 			{
 				if (this.OpenPlayers == this._facebookNumber[j])
 				{
 					int openPlayers2 = this.OpenPlayers;
 					this.OpenPlayers = openPlayers2 + 1;
-					break;
 				}
 			}
 		}

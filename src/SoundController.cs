@@ -12,7 +12,8 @@ public class ButtonSound : MonoBehaviour
     /// </summary>
     private void OnDown ()
     {
-        SoundController.Instance.Play (_sound);
+        if (_playOnDown)
+            SoundController.Instance.Play (_sound);
     }
 
     private void OnUp ()

@@ -82,7 +82,7 @@ public class TutorialMenu : MonoBehaviour
         iTween.MoveTo (_buttonsRoot.gameObject, iTween.Hash (
             "y", posY,
             "time", _animSettings.transTime,
-            "isLocal", true,
+            "isLocal", false,
             "easetype", _animSettings.transEaseType
         ));
     }

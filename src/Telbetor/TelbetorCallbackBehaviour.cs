@@ -21,7 +21,7 @@ namespace Telbetor
             TelbetorPromo.onSquareReady.AddListener(OnSquareReady);
         }
 
-        ~TelbetorCallbackBehaviour()
+        protected virtual void OnDestroy()
         {
             TelbetorPromo.onErrorRaised.RemoveListener(OnSDKErrorRaised);
             TelbetorPromo.onGDPRResult.RemoveListener(OnGDPRResult);
