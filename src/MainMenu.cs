@@ -11,7 +11,7 @@ using UnityEngine.SocialPlatforms;
 public class MainMenu : MonoBehaviour
 {
 	[SerializeField]
-	private MainMenu.AnimSettings _animSettings;
+	private AnimSettings _animSettings;
 	[SerializeField]
 	private float _bigButtonSFXDelay;
 	[SerializeField]
@@ -26,7 +26,7 @@ public class MainMenu : MonoBehaviour
 	private PlayersButton _playersButton;
 	[SerializeField]
 	private MonoBehaviour[] _bigButtons;
-	private static string[] _tweenAxises;
+	private static string[] _tweenAxes;
 	private static float[] _initialCoords;
 	private static float[] _targetCoords;
 	private Texture2D shareTexture;
@@ -35,7 +35,7 @@ public class MainMenu : MonoBehaviour
 	{
 		get
 		{
-			return this._playersButton;
+			return _playersButton;
 		}
 	}
 
@@ -44,24 +44,24 @@ public class MainMenu : MonoBehaviour
 		MonoSingleton<SoundController>.Instance.Play(SoundController.ESound.MenuStart);
 		// The tween tables are static and sized from _roots, but only indices 0 and 1 are filled,
 		// so exactly two roots are assumed, in ERoot order.
-		MainMenu._tweenAxises = new string[this._roots.Length];
-		MainMenu._initialCoords = new float[this._roots.Length];
-		MainMenu._targetCoords = new float[this._roots.Length];
-		MainMenu._initialCoords[0] = this._roots[0].position.x;
-		MainMenu._initialCoords[1] = this._roots[1].position.y;
+		_tweenAxes = new string[_roots.Length];
+		_initialCoords = new float[_roots.Length];
+		_targetCoords = new float[_roots.Length];
+		_initialCoords[(int)ERoot.Logo] = _roots[(int)ERoot.Logo].position.x;
+		_initialCoords[(int)ERoot.Buttons] = _roots[(int)ERoot.Buttons].position.y;
 		// The logo's off-screen target is one full world width to the left, and the buttons'
 		// target is half a world height down.
-		MainMenu._targetCoords[0] = this._roots[0].position.x - MonoSingleton<MainCamera>.Instance.WorldSize.x;
-		MainMenu._targetCoords[1] = this._roots[1].position.y - MonoSingleton<MainCamera>.Instance.HalfWorldSize.y;
-		MainMenu._tweenAxises[0] = "x";
-		MainMenu._tweenAxises[1] = "y";
+		_targetCoords[(int)ERoot.Logo] = _roots[(int)ERoot.Logo].position.x - MonoSingleton<MainCamera>.Instance.WorldSize.x;
+		_targetCoords[(int)ERoot.Buttons] = _roots[(int)ERoot.Buttons].position.y - MonoSingleton<MainCamera>.Instance.HalfWorldSize.y;
+		_tweenAxes[(int)ERoot.Logo] = "x";
+		_tweenAxes[(int)ERoot.Buttons] = "y";
 		if (Saving.GetValue("NewPlayers") == 1)
 		{
-			this._arrowNewPlayers.SetActive(true);
+			_arrowNewPlayers.SetActive(true);
 		}
 		// The texture matches the screen size at Start, so ReadPixels later copies the whole
 		// screen into it.
-		this.shareTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+		shareTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 	}
 
 	private void OnPlayUp()
@@ -73,7 +73,7 @@ public class MainMenu : MonoBehaviour
 			GUIController.State = GUIController.EState.Tutorial;
 			MonoSingleton<GUIController>.Instance.OnPlayUp();
 			MonoSingleton<AdsController>.Instance.TelbetorSquareHide();
-			this.Close();
+			Close();
 		}
 	}
 
@@ -85,35 +85,34 @@ public class MainMenu : MonoBehaviour
 	private void OnInfoUp()
 	{
 		GUIController.State = GUIController.EState.Info;
-		this.Close();
+		Close();
 	}
 
 	private void OnShareUp()
 	{
-		base.StartCoroutine(this.ShareTextureGenerate());
+		StartCoroutine(ShareTextureGenerate());
 	}
 
 	private IEnumerator ShareTextureGenerate()
 	{
 		// shareDelay keeps a second tap from starting another capture while one is still pending.
-		if (this.shareDelay)
+		if (shareDelay)
 		{
 			yield break;
 		}
-		this.shareDelay = true;
+		shareDelay = true;
 		// ReadPixels must run after rendering finishes, otherwise the capture would not hold the
 		// finished frame.
 		yield return new WaitForEndOfFrame();
-		this.shareTexture.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
+		shareTexture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
 		// It waits 15 frames between reading the pixels and applying them.
 		for (int i = 0; i < 15; i++)
 		{
 			yield return null;
 		}
-		this.shareTexture.Apply();
-		this.shareDelay = false;
-		MonoSingleton<NativeCommon>.Instance.ShareMedia(this.shareTexture, true);
-		yield break;
+		shareTexture.Apply();
+		shareDelay = false;
+		MonoSingleton<NativeCommon>.Instance.ShareMedia(shareTexture, true);
 	}
 
 	private void OnTwitterUp()
@@ -131,16 +130,16 @@ public class MainMenu : MonoBehaviour
 		if (Saving.GetValue("NewPlayers") == 1)
 		{
 			Saving.SetValue("NewPlayers", 0);
-			this._arrowNewPlayers.SetActive(false);
+			_arrowNewPlayers.SetActive(false);
 		}
 		GUIController.State = GUIController.EState.Players;
-		this.Close();
+		Close();
 	}
 
 	private void OnDebugUp()
 	{
 		GUIController.State = GUIController.EState.DebugSettings;
-		this.Close();
+		Close();
 	}
 
 	private void OnMediationTest()
@@ -150,13 +149,13 @@ public class MainMenu : MonoBehaviour
 
 	public void Open()
 	{
-		this.SetRootsActive(true);
-		for (int i = 0; i < this._roots.Length; i++)
+		SetRootsActive(true);
+		for (int i = 0; i < _roots.Length; i++)
 		{
 			// The index is cast straight to ERoot, so _roots order must match Logo then Buttons.
-			this.MoveTo((MainMenu.ERoot)i, MainMenu._initialCoords[i]);
+			MoveTo((ERoot)i, _initialCoords[i]);
 		}
-		base.Invoke("OnOpen", this._animSettings.transTime);
+		Invoke("OnOpen", _animSettings.transTime);
 	}
 
 	private void Close()
@@ -166,11 +165,11 @@ public class MainMenu : MonoBehaviour
 		{
 			MonoSingleton<Player>.Instance.ScaleTo(true);
 		}
-		for (int i = 0; i < this._roots.Length; i++)
+		for (int i = 0; i < _roots.Length; i++)
 		{
-			this.MoveTo((MainMenu.ERoot)i, MainMenu._targetCoords[i]);
+			MoveTo((ERoot)i, _targetCoords[i]);
 		}
-		base.Invoke("OnClose", this._animSettings.transTime);
+		Invoke("OnClose", _animSettings.transTime);
 	}
 
 	private void OnOpen()
@@ -180,16 +179,16 @@ public class MainMenu : MonoBehaviour
 
 	private void OnClose()
 	{
-		this.SetRootsActive(false);
+		SetRootsActive(false);
 		// After closing, the logo is shifted two world widths right; the tween to the target had
 		// moved it one width left, so it now sits one width right of its start.
-		this._roots[0].position += Vector3.right * MonoSingleton<MainCamera>.Instance.WorldSize.x * 2f;
+		_roots[(int)ERoot.Logo].position += Vector3.right * MonoSingleton<MainCamera>.Instance.WorldSize.x * 2f;
 		MonoSingleton<GUIController>.Instance.OnMainMenuClose();
 	}
 
 	public void OnConsumeReward(Action action, int value)
 	{
-		((RewardButton)this._bigButtons[2]).OnConsumeReward(action, value);
+		((RewardButton)_bigButtons[(int)EBigButton.Reward]).OnConsumeReward(action, value);
 	}
 
 	public void ProcessBigButton(bool withAnim)
@@ -197,8 +196,8 @@ public class MainMenu : MonoBehaviour
 		// Special mode shows when not all players are open and one of these holds: an unlock is
 		// pending, a reward is available, or a gift is positive.
 		PlayButton.EMode emode = ((MonoSingleton<GUIController>.Instance.Players.AllOpen || (!PlayersMenu.IsUnlockCase && !AdsController.RewardCase() && Gift.GiftValue <= 0)) ? PlayButton.EMode.Default : PlayButton.EMode.Special);
-		this._playButton.SetMode(emode);
-		foreach (MonoBehaviour monoBehaviour in this._bigButtons)
+		_playButton.SetMode(emode);
+		foreach (MonoBehaviour monoBehaviour in _bigButtons)
 		{
 			monoBehaviour.gameObject.SetActive(false);
 		}
@@ -206,22 +205,22 @@ public class MainMenu : MonoBehaviour
 		// then reward.
 		if (emode == PlayButton.EMode.Special)
 		{
-			MonoSingleton<SoundController>.Instance.Play(SoundController.ESound.BigButton, this._bigButtonSFXDelay);
+			MonoSingleton<SoundController>.Instance.Play(SoundController.ESound.BigButton, _bigButtonSFXDelay);
 			if (PlayersMenu.IsUnlockCase)
 			{
-				this._bigButtons[1].gameObject.SetActive(true);
+				_bigButtons[(int)EBigButton.Skin].gameObject.SetActive(true);
 				if (withAnim)
 				{
-					((SkinButton)this._bigButtons[1]).ScaleButton();
+					((SkinButton)_bigButtons[(int)EBigButton.Skin]).ScaleButton();
 				}
 			}
 			else if (Gift.GiftValue > 0)
 			{
-				this._bigButtons[0].gameObject.SetActive(true);
+				_bigButtons[(int)EBigButton.Gift].gameObject.SetActive(true);
 			}
 			else if (AdsController.RewardCase())
 			{
-				this._bigButtons[2].gameObject.SetActive(true);
+				_bigButtons[(int)EBigButton.Reward].gameObject.SetActive(true);
 			}
 			// Reward games are reset every time the special mode is shown, whichever button was
 			// picked.
@@ -229,29 +228,22 @@ public class MainMenu : MonoBehaviour
 		}
 	}
 
-	private void MoveTo(MainMenu.ERoot root, float pos)
+	private void MoveTo(ERoot root, float pos)
 	{
 		// This stops tweens on the menu object itself, but the move below runs on the root, so an
 		// earlier move on that root is not stopped here.
-		iTween.Stop(base.gameObject);
-		iTween.MoveTo(this._roots[(int)root].gameObject, iTween.Hash(new object[]
-		{
-			MainMenu._tweenAxises[(int)root],
-			pos,
-			"time",
-			this._animSettings.transTime,
-			"isLocal",
-			true,
-			"easetype",
-			this._animSettings.transEaseType
-		}));
+		iTween.Stop(gameObject);
+		iTween.MoveTo(_roots[(int)root].gameObject, iTween.Hash(_tweenAxes[(int)root], pos,
+			"time", _animSettings.transTime,
+			"isLocal", true,
+			"easetype", _animSettings.transEaseType));
 	}
 
 	private void SetRootsActive(bool state)
 	{
-		foreach (Transform transform in this._roots)
+		foreach (Transform root in _roots)
 		{
-			transform.gameObject.SetActive(state);
+			root.gameObject.SetActive(state);
 		}
 	}
 
@@ -265,7 +257,7 @@ public class MainMenu : MonoBehaviour
 		// This wipes every PlayerPrefs key, including unlocks, record and tutorial flags, and then
 		// refreshes the big button.
 		PlayerPrefs.DeleteAll();
-		this.Reset();
+		Reset();
 	}
 
 	private enum EBigButton

@@ -23,40 +23,40 @@ public class MenuRecord : MonoBehaviour
 
 	public void SetValue(int value, bool record)
 	{
-		this.Localize();
-		this._textMesh.text = string.Format(record ? this._recordFormat : this._simpleFormat, value);
+		Localize();
+		_textMesh.text = string.Format(record ? _recordFormat : _simpleFormat, value);
 		// IsInvoking guards against stacking repeated Blink calls when a record is set more than
 		// once.
-		if (record && !base.IsInvoking())
+		if (record && !IsInvoking())
 		{
-			base.InvokeRepeating("Blink", 0f, this._blinkRate);
+			InvokeRepeating("Blink", 0f, _blinkRate);
 		}
-		this._buffer = value;
-		this._recordCase = record;
+		_buffer = value;
+		_recordCase = record;
 	}
 
 	private void Blink()
 	{
-		this._cachedRenderer.enabled = !this._cachedRenderer.enabled;
+		_cachedRenderer.enabled = !_cachedRenderer.enabled;
 	}
 
 	public void SetVisible(bool state)
 	{
-		base.gameObject.SetActive(state);
+		gameObject.SetActive(state);
 	}
 
 	private void Localize()
 	{
-		if (!this._isLocalized)
+		if (!_isLocalized)
 		{
 			// Localization runs only once, and only when both keys are set; otherwise the
 			// serialized formats stay as they are.
-			if (this._localizationKeySimple != string.Empty && this._localizationKeyRecord != string.Empty)
+			if (_localizationKeySimple != string.Empty && _localizationKeyRecord != string.Empty)
 			{
-				this._simpleFormat = LanguageManager.Instance.GetTextValue(this._localizationKeySimple);
-				this._recordFormat = LanguageManager.Instance.GetTextValue(this._localizationKeyRecord);
+				_simpleFormat = LanguageManager.Instance.GetTextValue(_localizationKeySimple);
+				_recordFormat = LanguageManager.Instance.GetTextValue(_localizationKeyRecord);
 			}
-			this._isLocalized = true;
+			_isLocalized = true;
 		}
 	}
 
@@ -64,14 +64,14 @@ public class MenuRecord : MonoBehaviour
 	{
 		// Reset must run after SetValue, since it redraws the buffered value and then clears the
 		// record flag.
-		this._textMesh.text = string.Format((!this._recordCase) ? this._simpleFormat : this._recordFormat, this._buffer);
+		_textMesh.text = string.Format(_recordCase ? _recordFormat : _simpleFormat, _buffer);
 		// In the record case the blinking keeps going through this reset, so only one later reset
 		// stops it.
-		if (!this._recordCase)
+		if (!_recordCase)
 		{
-			base.CancelInvoke();
-			this._cachedRenderer.enabled = true;
+			CancelInvoke();
+			_cachedRenderer.enabled = true;
 		}
-		this._recordCase = false;
+		_recordCase = false;
 	}
 }

@@ -10,7 +10,7 @@ public class MushroomBonus : MonoSingleton<MushroomBonus>
 	[SerializeField]
 	private string _format;
 	[SerializeField]
-	private MushroomBonus.AnimSettings _animSettings;
+	private AnimSettings _animSettings;
 	private Action _action;
 	private int _tweenNumber;
 	private Vector3 _initialScale;
@@ -19,15 +19,15 @@ public class MushroomBonus : MonoSingleton<MushroomBonus>
 	{
 		get
 		{
-			return base.gameObject.activeSelf;
+			return gameObject.activeSelf;
 		}
 	}
 
 	public override void Init()
 	{
 		base.Init();
-		this._initialScale = this._cachedTransform.localScale;
-		this.SetVisible(false);
+		_initialScale = _cachedTransform.localScale;
+		SetVisible(false);
 	}
 
 	/// <summary>
@@ -36,9 +36,9 @@ public class MushroomBonus : MonoSingleton<MushroomBonus>
 	/// </summary>
 	public void Animate(Action action, int value)
 	{
-		this._action = action;
-		this.SetText(value);
-		this.Tween();
+		_action = action;
+		SetText(value);
+		Tween();
 	}
 
 	/// <summary>
@@ -47,30 +47,21 @@ public class MushroomBonus : MonoSingleton<MushroomBonus>
 	/// </summary>
 	private void Tween()
 	{
-		this.SetVisible(true);
-		if (this._tweenNumber < this._animSettings.scales.Length)
+		SetVisible(true);
+		if (_tweenNumber < _animSettings.scales.Length)
 		{
-			iTween.ScaleTo(base.gameObject, iTween.Hash(new object[]
-			{
-				"scale",
-				this._animSettings.scales[this._tweenNumber],
-				"time",
-				this._animSettings.scaleTime,
-				"isLocal",
-				true,
-				"oncomplete",
-				"Tween",
-				"oncompletetarget",
-				base.gameObject,
-				"easetype",
-				this._animSettings.easeType
-			}));
-			this._tweenNumber++;
+			iTween.ScaleTo(gameObject, iTween.Hash("scale", _animSettings.scales[_tweenNumber],
+				"time", _animSettings.scaleTime,
+				"isLocal", true,
+				"oncomplete", "Tween",
+				"oncompletetarget", gameObject,
+				"easetype", _animSettings.easeType));
+			_tweenNumber++;
 		}
 		else
 		{
-			this._tweenNumber = 0;
-			base.Invoke("OnTweenComplete", this._animSettings.delayAfterAnim);
+			_tweenNumber = 0;
+			Invoke("OnTweenComplete", _animSettings.delayAfterAnim);
 		}
 	}
 
@@ -79,25 +70,25 @@ public class MushroomBonus : MonoSingleton<MushroomBonus>
 		// If no unlock is pending, the pop-up stays visible and the action is kept.
 		if (PlayersMenu.IsUnlockCase)
 		{
-			this.SetVisible(false);
-			if (this._action != null)
+			SetVisible(false);
+			if (_action != null)
 			{
-				this._action();
-				this._action = null;
+				_action();
+				_action = null;
 			}
 		}
 	}
 
 	private void SetText(int value)
 	{
-		this._textMesh.text = string.Format(this._format, value);
+		_textMesh.text = string.Format(_format, value);
 	}
 
 	private void SetVisible(bool state)
 	{
-		if (base.gameObject.activeSelf != state)
+		if (gameObject.activeSelf != state)
 		{
-			base.gameObject.SetActive(state);
+			gameObject.SetActive(state);
 		}
 	}
 
@@ -105,12 +96,12 @@ public class MushroomBonus : MonoSingleton<MushroomBonus>
 	{
 		// Stopping the tween, the pending invoke and the scale state here lets the next Animate
 		// start from the first scale.
-		iTween.Stop(base.gameObject);
-		base.CancelInvoke();
-		this.SetVisible(false);
-		this._cachedTransform.localScale = this._initialScale;
-		this._tweenNumber = 0;
-		this._action = null;
+		iTween.Stop(gameObject);
+		CancelInvoke();
+		SetVisible(false);
+		_cachedTransform.localScale = _initialScale;
+		_tweenNumber = 0;
+		_action = null;
 	}
 
 	[Serializable]

@@ -14,27 +14,27 @@ public class MushroomCounter : GUICounter
 	/// </summary>
 	public void Increase(int add, int targetValue)
 	{
-		this.Value += add;
-		if (!this._isGameplay)
+		Value += add;
+		if (!_isGameplay)
 		{
-			this._textMesh.text = string.Format(this._format, this.Value, targetValue);
+			_textMesh.text = string.Format(_format, Value, targetValue);
 		}
 		else
 		{
-			this._textMesh.text = string.Format(this._gameplayFormat, this.Value);
+			_textMesh.text = string.Format(_gameplayFormat, Value);
 		}
-		this._buffer = targetValue;
+		_buffer = targetValue;
 	}
 
 	public void OnStartGameplay()
 	{
-		this._textMesh.text = string.Format(this._gameplayFormat, this.Value);
-		this._isGameplay = true;
+		_textMesh.text = string.Format(_gameplayFormat, Value);
+		_isGameplay = true;
 	}
 
 	public void OnMainOpen()
 	{
-		this._textMesh.text = string.Format(this._format, this.Value, this._buffer);
-		this._isGameplay = false;
+		_textMesh.text = string.Format(_format, Value, _buffer);
+		_isGameplay = false;
 	}
 }

@@ -6,7 +6,6 @@ public class RepositionBilboard : MonoBehaviour
 	{
 		// After 0.3 s the object is moved far off to (-30, -30, -30).
 		yield return new WaitForSeconds(0.3f);
-		this.transform.position = new Vector3(-30f, -30f, -30f);
-		yield break;
+		transform.position = new Vector3(-30f, -30f, -30f);
 	}
 }

@@ -5,93 +5,82 @@ public class Stars : MonoSingleton<Stars>
 	public override void Init()
 	{
 		base.Init();
-		this._stars = new Transform[this._animSettings.count];
-		this._starsRenderers = new SpriteRenderer[this._animSettings.count];
-		for (int i = 0; i < this._stars.Length; i++)
+		_stars = new Transform[_animSettings.count];
+		_starsRenderers = new SpriteRenderer[_animSettings.count];
+		for (int i = 0; i < _stars.Length; i++)
 		{
-			this._stars[i] = this.CreateStar();
-			this._starsRenderers[i] = this._stars[i].GetChild(0).GetComponent<SpriteRenderer>();
+			_stars[i] = CreateStar();
+			_starsRenderers[i] = _stars[i].GetChild(STAR_PICTURE).GetComponent<SpriteRenderer>();
 		}
 		// Every star takes its starting alpha from the first star, so count must be at least 1.
-		this._initialAlpha = this._starsRenderers[0].color.a;
-		base.gameObject.SetActive(false);
+		_initialAlpha = _starsRenderers[0].color.a;
+		gameObject.SetActive(false);
 	}
 
 	private Transform CreateStar()
 	{
-		Transform transform = UnityEngine.Object.Instantiate<Transform>(this._starPrefab);
-		transform.parent = base.transform;
-		return transform;
+		Transform star = Instantiate(_starPrefab);
+		star.parent = transform;
+		return star;
 	}
 
 	private Vector2[] Arrange(Transform[] stars)
 	{
-		Vector2[] array = new Vector2[stars.Length];
+		Vector2[] positions = new Vector2[stars.Length];
 		// Stars are spread about evenly: step 360/count, with a random jitter on each step. For
 		// example, 8 stars give about 45° apart, and the jitter grows with i.
-		float num = 360f / (float)stars.Length;
+		float step = 360f / stars.Length;
 		for (int i = 0; i < stars.Length; i++)
 		{
-			stars[i].rotation = Quaternion.Euler(Vector3.forward * UnityEngine.Random.Range(num - this._animSettings.angleOffset, num + this._animSettings.angleOffset) * (float)i);
+			stars[i].rotation = Quaternion.Euler(Vector3.forward * UnityEngine.Random.Range(step - _animSettings.angleOffset, step + _animSettings.angleOffset) * i);
 			// This gives each star a random radius of initialDist ± distOffset, but OnTween sets
 			// radius = value, so the offset only shows before the first update.
-			array[i] = stars[i].up * UnityEngine.Random.Range(this._animSettings.initialDist - this._animSettings.distOffset, this._animSettings.initialDist + this._animSettings.distOffset);
+			positions[i] = stars[i].up * UnityEngine.Random.Range(_animSettings.initialDist - _animSettings.distOffset, _animSettings.initialDist + _animSettings.distOffset);
 		}
-		return array;
+		return positions;
 	}
 
 	private void Reset()
 	{
-		iTween.Stop(base.gameObject);
-		Vector2[] array = this.Arrange(this._stars);
-		for (int i = 0; i < this._stars.Length; i++)
+		iTween.Stop(gameObject);
+		Vector2[] positions = Arrange(_stars);
+		for (int i = 0; i < _stars.Length; i++)
 		{
-			this._stars[i].localPosition = array[i];
-			this._starsRenderers[i].color = new Color(this._starsRenderers[i].color.r, this._starsRenderers[i].color.g, this._starsRenderers[i].color.b, this._initialAlpha);
+			_stars[i].localPosition = positions[i];
+			_starsRenderers[i].color = new Color(_starsRenderers[i].color.r, _starsRenderers[i].color.g, _starsRenderers[i].color.b, _initialAlpha);
 		}
 	}
 
 	public void Tween()
 	{
-		this.Reset();
-		base.gameObject.SetActive(true);
-		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
-		{
-			"from",
-			this._animSettings.initialDist,
-			"to",
-			this._animSettings.targetDist,
-			"time",
-			this._animSettings.time,
-			"onupdate",
-			"OnTween",
-			"onupdatetarget",
-			base.gameObject,
-			"oncomplete",
-			"OnTweenComplete",
-			"oncompletetarget",
-			base.gameObject,
-			"easetype",
-			this._animSettings.easeType
-		}));
+		Reset();
+		gameObject.SetActive(true);
+		iTween.ValueTo(gameObject, iTween.Hash("from", _animSettings.initialDist,
+			"to", _animSettings.targetDist,
+			"time", _animSettings.time,
+			"onupdate", "OnTween",
+			"onupdatetarget", gameObject,
+			"oncomplete", "OnTweenComplete",
+			"oncompletetarget", gameObject,
+			"easetype", _animSettings.easeType));
 	}
 
 	private void OnTween(float value)
 	{
-		for (int i = 0; i < this._stars.Length; i++)
+		for (int i = 0; i < _stars.Length; i++)
 		{
-			this._stars[i].localPosition = this._stars[i].up * value;
-			this._stars[i].GetChild(0).Rotate(Vector3.forward * this._animSettings.torque);
+			_stars[i].localPosition = _stars[i].up * value;
+			_stars[i].GetChild(STAR_PICTURE).Rotate(Vector3.forward * _animSettings.torque);
 			// Alpha goes from 1 at initialDist to 0 at targetDist, whatever the starting alpha
 			// was.
-			float alpha = Mathf.InverseLerp(this._animSettings.targetDist, this._animSettings.initialDist, value);
-			this._starsRenderers[i].color = new Color(this._starsRenderers[i].color.r, this._starsRenderers[i].color.g, this._starsRenderers[i].color.b, alpha);
+			float alpha = Mathf.InverseLerp(_animSettings.targetDist, _animSettings.initialDist, value);
+			_starsRenderers[i].color = new Color(_starsRenderers[i].color.r, _starsRenderers[i].color.g, _starsRenderers[i].color.b, alpha);
 		}
 	}
 
 	private void OnTweenComplete()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private const int STAR_PICTURE = 0;
@@ -100,7 +89,7 @@ public class Stars : MonoSingleton<Stars>
 	private Transform _starPrefab;
 
 	[SerializeField]
-	private Stars.AnimSettings _animSettings;
+	private AnimSettings _animSettings;
 
 	private Transform[] _stars;
 
