@@ -56,10 +56,10 @@ public class PlayersMenu : Window
 	private int[] _prices;
 
 	[SerializeField]
-	private PlayersMenu.AnimSettings _animSettings;
+	private AnimSettings _animSettings;
 
 	[SerializeField]
-	private PlayersMenu.AnimSettings _animPageSettings;
+	private AnimSettings _animPageSettings;
 
 	[SerializeField]
 	private Transform _currentPageMarker;
@@ -97,7 +97,7 @@ public class PlayersMenu : Window
 		{
 			// The count of unlocked players is stored under "OpenPlayers"; when nothing is saved
 			// it falls back to _defaultOpen.
-			return Saving.GetValue("OpenPlayers", this._defaultOpen);
+			return Saving.GetValue("OpenPlayers", _defaultOpen);
 		}
 
 		private set
@@ -112,7 +112,7 @@ public class PlayersMenu : Window
 		{
 			// Prices cycle when there are more players than price entries. For example, with 3
 			// prices, player 4 costs _prices[1].
-			return this._prices[this.OpenPlayers % this._prices.Length];
+			return _prices[OpenPlayers % _prices.Length];
 		}
 	}
 
@@ -120,7 +120,7 @@ public class PlayersMenu : Window
 	{
 		get
 		{
-			return MonoSingleton<PlayerSprites>.Instance.MainSprites(this.OpenPlayers, false);
+			return MonoSingleton<PlayerSprites>.Instance.MainSprites(OpenPlayers, false);
 		}
 	}
 
@@ -128,7 +128,7 @@ public class PlayersMenu : Window
 	{
 		get
 		{
-			return this._columnsCount * this._rowsCount * this._pagesCount;
+			return _columnsCount * _rowsCount * _pagesCount;
 		}
 	}
 
@@ -151,7 +151,7 @@ public class PlayersMenu : Window
 		{
 			// This needs OpenPlayers to reach exactly PlayersCount; the way OpenPlayers grows past
 			// the social slots decides whether that happens.
-			return this.OpenPlayers == this.PlayersCount;
+			return OpenPlayers == PlayersCount;
 		}
 	}
 
@@ -159,7 +159,7 @@ public class PlayersMenu : Window
 	{
 		get
 		{
-			return this._pagesCount;
+			return _pagesCount;
 		}
 	}
 
@@ -169,37 +169,36 @@ public class PlayersMenu : Window
 	{
 		// The template's x scale is read before it is destroyed, and it is the target scale of the
 		// open animation.
-		PlayersMenu._scaleTo = this._sourceButton.CachedTransform.localScale.x;
-		PlayersMenu.FacebookScaleMultiplier = this._facebookButton.CachedTransform.localScale.x / this._sourceButton.CachedTransform.localScale.x;
-		this._playersButtons = this.CreateButtons(this._sourceButton);
-		this._buttonsRoot.localPosition = new Vector3(this._buttonsRootPos.x, this._buttonsRootPos.y, this._buttonsRoot.localPosition.z);
+		_scaleTo = _sourceButton.CachedTransform.localScale.x;
+		FacebookScaleMultiplier = _facebookButton.CachedTransform.localScale.x / _sourceButton.CachedTransform.localScale.x;
+		_playersButtons = CreateButtons(_sourceButton);
+		_buttonsRoot.localPosition = new Vector3(_buttonsRootPos.x, _buttonsRootPos.y, _buttonsRoot.localPosition.z);
 		// The source and social templates are only used for cloning and are removed once the grid
 		// exists.
-		UnityEngine.Object.Destroy(this._sourceButton.gameObject);
-		UnityEngine.Object.Destroy(this._facebookButton.gameObject);
-		if (this._pagesCount > 1)
+		Destroy(_sourceButton.gameObject);
+		Destroy(_facebookButton.gameObject);
+		if (_pagesCount > 1)
 		{
-			this.GeneratePageMrkers();
+			GeneratePageMarkers();
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(this._currentPageMarker.gameObject);
+			Destroy(_currentPageMarker.gameObject);
 		}
-		UnityEngine.Object.Destroy(this._pageMarker.gameObject);
-		this.UpdateNewPlayers();
+		Destroy(_pageMarker.gameObject);
+		UpdateNewPlayers();
 		// If the saved count lands on a social slot, it is moved past it, because social buttons
 		// are not unlocked by count.
-		for (int i = 0; i < this._facebookNumber.Length; i++)
+		for (int i = 0; i < _facebookNumber.Length; i++)
 		{
-			if (this.OpenPlayers == this._facebookNumber[i])
+			if (OpenPlayers == _facebookNumber[i])
 			{
-				int openPlayers = this.OpenPlayers;
-				this.OpenPlayers = openPlayers + 1;
+				OpenPlayers++;
 			}
 		}
-		for (int j = 0; j < this.OpenPlayers; j++)
+		for (int j = 0; j < OpenPlayers; j++)
 		{
-			this.UnlockPlayer(false, j);
+			UnlockPlayer(false, j);
 		}
 	}
 
@@ -208,92 +207,92 @@ public class PlayersMenu : Window
 		base.Start();
 		if (Saving.GetValue("Scrolling") == 0)
 		{
-			this._arrowScrolling.SetActive(true);
+			_arrowScrolling.SetActive(true);
 		}
 		int value = Saving.GetValue("CurrentPlayer");
 		MonoSingleton<Player>.Instance.SetSprite(MonoSingleton<PlayerSprites>.Instance.MainSprites(value, false), value, false);
 	}
 
-	private void GeneratePageMrkers()
+	private void GeneratePageMarkers()
 	{
-		this._pageMarkers = new Transform[this._pagesCount];
+		_pageMarkers = new Transform[_pagesCount];
 		// Centers the markers on zero. For example, 3 pages of size 1 start at -1, giving -1, 0
 		// and 1.
-		this._startMarkerPagePosition = -((float)this._pagesCount * this._pageMarkerSize / 2f - this._pageMarkerSize * 0.5f);
-		this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition, -6.5f, -1.5f);
-		for (int i = 0; i < this._pagesCount; i++)
+		_startMarkerPagePosition = -(_pagesCount * _pageMarkerSize / 2f - _pageMarkerSize * 0.5f);
+		_currentPageMarker.localPosition = new Vector3(_startMarkerPagePosition, -6.5f, -1.5f);
+		for (int i = 0; i < _pagesCount; i++)
 		{
-			Transform transform = UnityEngine.Object.Instantiate<Transform>(this._pageMarker);
-			transform.parent = base.transform;
-			transform.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * (float)i, -6.5f, -1f);
-			transform.gameObject.SetActive(false);
-			this._pageMarkers[i] = transform;
+			Transform marker = Instantiate(_pageMarker);
+			marker.parent = transform;
+			marker.localPosition = new Vector3(_startMarkerPagePosition + _pageMarkerSize * i, -6.5f, -1f);
+			marker.gameObject.SetActive(false);
+			_pageMarkers[i] = marker;
 		}
 	}
 
 	private PlayerButton[] CreateButtons(PlayerButton source)
 	{
-		PlayerButton[] array = new PlayerButton[this._columnsCount * this._rowsCount * this._pagesCount];
-		Vector2 vector = source.GetComponent<SpriteRenderer>().bounds.size;
+		PlayerButton[] buttons = new PlayerButton[_columnsCount * _rowsCount * _pagesCount];
+		Vector2 buttonSize = source.GetComponent<SpriteRenderer>().bounds.size;
 		// The whole page size is cells plus gaps between them, used to center the grid on each
 		// page.
-		Vector2 vector2 = new Vector2(vector.x * (float)this._columnsCount + this._gap.x * (float)(this._columnsCount - 1), vector.y * (float)this._rowsCount + this._gap.y * (float)(this._rowsCount - 1));
-		float x = MonoSingleton<MainCamera>.Instance.WorldSize.x;
-		for (int i = 0; i < this._pagesCount; i++)
+		Vector2 pageSize = new Vector2(buttonSize.x * _columnsCount + _gap.x * (_columnsCount - 1), buttonSize.y * _rowsCount + _gap.y * (_rowsCount - 1));
+		float pageWidth = MonoSingleton<MainCamera>.Instance.WorldSize.x;
+		for (int i = 0; i < _pagesCount; i++)
 		{
-			for (int j = 0; j < this._columnsCount; j++)
+			for (int j = 0; j < _columnsCount; j++)
 			{
-				for (int k = 0; k < this._rowsCount; k++)
+				for (int k = 0; k < _rowsCount; k++)
 				{
 					// Each page is offset by one world width, which matches the camera-width page
 					// scroll in SwitchPage.
-					Vector2 vector3 = new Vector2(x * (float)i + (vector.x + this._gap.x) * (float)j, -(vector.y + this._gap.y) * (float)k);
-					vector3 = new Vector2(vector3.x - vector2.x / 2f + vector.x / 2f, vector3.y + vector2.y / 2f - vector.y / 2f);
+					Vector2 position = new Vector2(pageWidth * i + (buttonSize.x + _gap.x) * j, -(buttonSize.y + _gap.y) * k);
+					position = new Vector2(position.x - pageSize.x / 2f + buttonSize.x / 2f, position.y + pageSize.y / 2f - buttonSize.y / 2f);
 					// The index is row-major within a page even though the loop goes column first.
-					int num = k * this._columnsCount + j + i * (this._columnsCount * this._rowsCount);
+					int number = k * _columnsCount + j + i * (_columnsCount * _rowsCount);
 					PlayerButton playerButton = null;
-					bool flag = false;
-					for (int l = 0; l < this._facebookNumber.Length; l++)
+					bool isSocial = false;
+					for (int l = 0; l < _facebookNumber.Length; l++)
 					{
-						if (num == this._facebookNumber[l])
+						if (number == _facebookNumber[l])
 						{
 							// The single social template is changed in place before each clone, so
 							// every clone copies the URL and icon current at that moment.
-							this._facebookButton.openURL = this._facebookURL[l];
-							this._facebookButton.transform.GetChild(0).GetComponent<SpriteFlicker>().SetSprite(1, this._facebookIcon[l]);
-							playerButton = this.AddButton(this._facebookButton, vector3);
-							playerButton.Number = num;
+							_facebookButton.openURL = _facebookURL[l];
+							_facebookButton.transform.GetChild(0).GetComponent<SpriteFlicker>().SetSprite(1, _facebookIcon[l]);
+							playerButton = AddButton(_facebookButton, position);
+							playerButton.Number = number;
 							playerButton.ProcessUnlock();
-							flag = true;
+							isSocial = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!isSocial)
 					{
-						playerButton = this.AddButton(source, vector3);
-						playerButton.Number = num;
+						playerButton = AddButton(source, position);
+						playerButton.Number = number;
 					}
-					array[playerButton.Number] = playerButton;
+					buttons[playerButton.Number] = playerButton;
 				}
 			}
 		}
-		return array;
+		return buttons;
 	}
 
 	private PlayerButton AddButton(PlayerButton source, Vector2 pos)
 	{
-		PlayerButton playerButton = UnityEngine.Object.Instantiate<PlayerButton>(source);
+		PlayerButton playerButton = Instantiate(source);
 		playerButton.CachedTransform.position = new Vector3(pos.x, pos.y, -1f);
-		playerButton.CachedTransform.parent = this._buttonsRoot;
+		playerButton.CachedTransform.parent = _buttonsRoot;
 		return playerButton;
 	}
 
 	public void UnlockPlayer(bool byUser, int index)
 	{
 		// Social buttons are not unlocked by count.
-		if (Array.IndexOf(this._facebookNumber, index) < 0)
+		if (Array.IndexOf(_facebookNumber, index) < 0)
 		{
-			PlayerButton playerButton = this._playersButtons[index];
+			PlayerButton playerButton = _playersButtons[index];
 			if (!playerButton.Unlocked)
 			{
 				playerButton.Unlocked = true;
@@ -304,16 +303,14 @@ public class PlayersMenu : Window
 		if (byUser)
 		{
 			MonoSingleton<Player>.Instance.SetSprite(MonoSingleton<PlayerSprites>.Instance.MainSprites(index, false), index, true);
-			PlayersMenu.IsUnlockCase = false;
-			int openPlayers = this.OpenPlayers;
-			this.OpenPlayers = openPlayers + 1;
+			IsUnlockCase = false;
+			OpenPlayers++;
 			// After a user unlock, the count skips the social slots that follow it, as in Awake.
-			for (int j = 0; j < this._facebookNumber.Length; j++)
+			for (int j = 0; j < _facebookNumber.Length; j++)
 			{
-				if (this.OpenPlayers == this._facebookNumber[j])
+				if (OpenPlayers == _facebookNumber[j])
 				{
-					int openPlayers2 = this.OpenPlayers;
-					this.OpenPlayers = openPlayers2 + 1;
+					OpenPlayers++;
 				}
 			}
 		}
@@ -322,86 +319,74 @@ public class PlayersMenu : Window
 	protected override void SetVisible(bool state)
 	{
 		base.SetVisible(state);
-		if (this._pagesCount > 1)
+		if (_pagesCount > 1)
 		{
-			foreach (Transform transform in this._pageMarkers)
+			foreach (Transform marker in _pageMarkers)
 			{
-				transform.gameObject.SetActive(state);
+				marker.gameObject.SetActive(state);
 			}
-			this._currentPageMarker.gameObject.SetActive(state);
+			_currentPageMarker.gameObject.SetActive(state);
 		}
-		this._buttonsRoot.gameObject.SetActive(state);
+		_buttonsRoot.gameObject.SetActive(state);
 		if (state)
 		{
-			if (this._pagesCount > 1)
+			if (_pagesCount > 1)
 			{
 				// The grid opens on the page that holds the current player.
-				this._startPage = Player.Number / (this._columnsCount * this._rowsCount);
+				_startPage = Player.Number / (_columnsCount * _rowsCount);
 				// The hardcoded -11.5 per page stands in for the world width that SwitchPage uses,
 				// so the two must match or the pages drift.
-				this._buttonsRoot.localPosition = new Vector3(-11.5f * (float)this._startPage, 1.3f, 0f);
-				this._currentPage = this._startPage;
-				this._currentPageMarker.localPosition = new Vector3(this._startMarkerPagePosition + this._pageMarkerSize * (float)this._startPage, -6.5f, -1.5f);
+				_buttonsRoot.localPosition = new Vector3(-11.5f * _startPage, 1.3f, 0f);
+				_currentPage = _startPage;
+				_currentPageMarker.localPosition = new Vector3(_startMarkerPagePosition + _pageMarkerSize * _startPage, -6.5f, -1.5f);
 			}
-			foreach (PlayerButton playerButton in this._playersButtons)
+			foreach (PlayerButton playerButton in _playersButtons)
 			{
 				// All buttons start at zero scale so that the row-by-row grow animation shows
 				// them.
 				playerButton.CachedTransform.localScale = Vector2.zero;
 			}
-			this.ValueTo();
+			ValueTo();
 		}
 	}
 
 	protected override void CloseWindow()
 	{
 		base.CloseWindow();
-		this._startPage = this._currentPage;
+		_startPage = _currentPage;
 	}
 
 	private void ValueTo()
 	{
 		// A looping tween grows one row per loop; OnOpen counts the loops and stops after
 		// _rowsCount of them.
-		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
-		{
-			"from",
-			this._animSettings.scaleFrom,
-			"to",
-			PlayersMenu._scaleTo,
-			"time",
-			this._animSettings.totalTime / (float)this._rowsCount,
-			"onupdate",
-			"OnValueTo",
-			"onupdatetarget",
-			base.gameObject,
-			"oncomplete",
-			"OnOpen",
-			"oncompletetarget",
-			base.gameObject,
-			"easetype",
-			this._animSettings.easeType,
-			"looptype",
-			iTween.LoopType.loop
-		}));
+		iTween.ValueTo(gameObject, iTween.Hash("from", _animSettings.scaleFrom,
+			"to", _scaleTo,
+			"time", _animSettings.totalTime / _rowsCount,
+			"onupdate", "OnValueTo",
+			"onupdatetarget", gameObject,
+			"oncomplete", "OnOpen",
+			"oncompletetarget", gameObject,
+			"easetype", _animSettings.easeType,
+			"looptype", iTween.LoopType.loop));
 	}
 
 	private void OnValueTo(float value)
 	{
-		for (int i = 0; i < this._pagesCount; i++)
+		for (int i = 0; i < _pagesCount; i++)
 		{
-			for (int j = 0; j < this._columnsCount; j++)
+			for (int j = 0; j < _columnsCount; j++)
 			{
 				// _valueToCounter picks the row being animated, across every page at once.
-				int num = i * this._columnsCount * this._rowsCount + j + this._columnsCount * PlayersMenu._valueToCounter;
-				this._playersButtons[num].CachedTransform.localScale = Vector2.one * value;
-				for (int k = 0; k < this._facebookNumber.Length; k++)
+				int number = i * _columnsCount * _rowsCount + j + _columnsCount * _valueToCounter;
+				_playersButtons[number].CachedTransform.localScale = Vector2.one * value;
+				for (int k = 0; k < _facebookNumber.Length; k++)
 				{
 					// Social buttons that are still locked are drawn larger by the template's
 					// scale ratio.
-					if (num == this._facebookNumber[k] && !this._playersButtons[num].Unlocked)
+					if (number == _facebookNumber[k] && !_playersButtons[number].Unlocked)
 					{
-						this._playersButtons[num].CachedTransform.localScale *= PlayersMenu.FacebookScaleMultiplier;
+						_playersButtons[number].CachedTransform.localScale *= FacebookScaleMultiplier;
 						break;
 					}
 				}
@@ -411,11 +396,11 @@ public class PlayersMenu : Window
 
 	private void OnOpen()
 	{
-		PlayersMenu._valueToCounter++;
-		if (PlayersMenu._valueToCounter == this._rowsCount)
+		_valueToCounter++;
+		if (_valueToCounter == _rowsCount)
 		{
-			iTween.Stop(base.gameObject);
-			PlayersMenu._valueToCounter = 0;
+			iTween.Stop(gameObject);
+			_valueToCounter = 0;
 		}
 	}
 
@@ -424,89 +409,63 @@ public class PlayersMenu : Window
 		if (Saving.GetValue("Scrolling") == 0)
 		{
 			Saving.SetValue("Scrolling", 1);
-			this._arrowScrolling.SetActive(false);
+			_arrowScrolling.SetActive(false);
 		}
-		this.pagesInMove = true;
-		float num = (float)this._currentPage;
-		this._currentPage += direction;
+		pagesInMove = true;
+		float previousPage = _currentPage;
+		_currentPage += direction;
 		// At either end the page is clamped and the tween runs in place, so its EndMovePage still
 		// clears pagesInMove once the swipe's release has passed.
-		if (this._currentPage < 0)
+		if (_currentPage < 0)
 		{
-			this._currentPage = 0;
+			_currentPage = 0;
 		}
-		else if (this._currentPage >= this._pagesCount)
+		else if (_currentPage >= _pagesCount)
 		{
-			this._currentPage = this._pagesCount - 1;
+			_currentPage = _pagesCount - 1;
 		}
-		{
-			this.SwitchPageMarker(num, (float)this._currentPage);
-			iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
-			{
-				"from",
-				num * MonoSingleton<MainCamera>.Instance.WorldSize.x,
-				"to",
-				(float)this._currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
-				"time",
-				this._animPageSettings.totalTime,
-				"onupdate",
-				"MovePage",
-				"onupdatetarget",
-				base.gameObject,
-				"oncomplete",
-				"EndMovePage",
-				"oncompletetarget",
-				base.gameObject,
-				"easetype",
-				this._animPageSettings.easeType,
-				"looptype",
-				iTween.LoopType.none
-			}));
-		}
+		SwitchPageMarker(previousPage, _currentPage);
+		iTween.ValueTo(gameObject, iTween.Hash("from", previousPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
+			"to", _currentPage * MonoSingleton<MainCamera>.Instance.WorldSize.x,
+			"time", _animPageSettings.totalTime,
+			"onupdate", "MovePage",
+			"onupdatetarget", gameObject,
+			"oncomplete", "EndMovePage",
+			"oncompletetarget", gameObject,
+			"easetype", _animPageSettings.easeType,
+			"looptype", iTween.LoopType.none));
 	}
 
 	private void MovePage(float value)
 	{
-		this._rootButtonsPosition = this._buttonsRoot.localPosition;
-		this._rootButtonsPosition.x = -value;
-		this._buttonsRoot.localPosition = this._rootButtonsPosition;
+		_rootButtonsPosition = _buttonsRoot.localPosition;
+		_rootButtonsPosition.x = -value;
+		_buttonsRoot.localPosition = _rootButtonsPosition;
 	}
 
 	private void EndMovePage()
 	{
-		this.pagesInMove = false;
+		pagesInMove = false;
 	}
 
 	private void SwitchPageMarker(float from, float to)
 	{
-		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
-		{
-			"from",
-			this._startMarkerPagePosition + from * this._pageMarkerSize,
-			"to",
-			this._startMarkerPagePosition + to * this._pageMarkerSize,
-			"time",
-			this._animPageSettings.totalTime,
-			"onupdate",
-			"MovePageMarker",
-			"onupdatetarget",
-			base.gameObject,
-			"oncomplete",
-			"EndMovePageMarker",
-			"oncompletetarget",
-			base.gameObject,
-			"easetype",
-			this._animPageSettings.easeType,
-			"looptype",
-			iTween.LoopType.none
-		}));
+		iTween.ValueTo(gameObject, iTween.Hash("from", _startMarkerPagePosition + from * _pageMarkerSize,
+			"to", _startMarkerPagePosition + to * _pageMarkerSize,
+			"time", _animPageSettings.totalTime,
+			"onupdate", "MovePageMarker",
+			"onupdatetarget", gameObject,
+			"oncomplete", "EndMovePageMarker",
+			"oncompletetarget", gameObject,
+			"easetype", _animPageSettings.easeType,
+			"looptype", iTween.LoopType.none));
 	}
 
 	private void MovePageMarker(float value)
 	{
-		this._rootButtonsPosition = this._currentPageMarker.localPosition;
-		this._rootButtonsPosition.x = value;
-		this._currentPageMarker.localPosition = this._rootButtonsPosition;
+		_rootButtonsPosition = _currentPageMarker.localPosition;
+		_rootButtonsPosition.x = value;
+		_currentPageMarker.localPosition = _rootButtonsPosition;
 	}
 
 	private void EndMovePageMarker()
@@ -517,9 +476,9 @@ public class PlayersMenu : Window
 	{
 		// When the number of players changes, a player who already has a record is shown the
 		// new-players arrow and the scroll hint again.
-		if (Saving.GetValue("TotalPlayers") != this.PlayersCount)
+		if (Saving.GetValue("TotalPlayers") != PlayersCount)
 		{
-			Saving.SetValue("TotalPlayers", this.PlayersCount);
+			Saving.SetValue("TotalPlayers", PlayersCount);
 			if (Saving.GetValue("Record") > 0)
 			{
 				Saving.SetValue("NewPlayers", 1);
