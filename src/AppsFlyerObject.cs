@@ -41,7 +41,7 @@ public class AppsFlyerObject : MonoSingleton<AppsFlyerObject>
         AppsFlyer.trackRichEvent("af_app_session", dataEvent);
     }
 
-    public void AFPurshase(string price)
+    public void AFPurchase(string price)
     {
         dataEvent = new Dictionary<string, string>();
         dataEvent.Add("Item", "Remove ads");

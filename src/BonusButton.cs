@@ -24,7 +24,7 @@ public class BonusButton : MonoBehaviour
     protected void EnableRenderers(bool state)
     {
         // Only renderers are switched; the collider is left as it is.
-        foreach (Renderer rendrer in _renderers)
-            rendrer.enabled = state;
+        foreach (Renderer renderer in _renderers)
+            renderer.enabled = state;
     }
 }

@@ -20,7 +20,7 @@ public class InputController : MonoBehaviour
         if (GUIController.State != GUIController.EState.Players)
         {
             if (Input.GetMouseButtonDown (LEFT_MOUSE_BUTTON))
-                IsOverlapping (ETrigger.Down);
+                SendToOverlapped (ETrigger.Down);
         }
         else
         {
@@ -80,11 +80,11 @@ public class InputController : MonoBehaviour
             // Releases are ignored while pages slide, so a swipe's release does not also press the
             // button under it.
             if (Input.GetMouseButtonUp(LEFT_MOUSE_BUTTON) && !pm.pagesInMove)
-                IsOverlapping (ETrigger.Up);
+                SendToOverlapped (ETrigger.Up);
         }
     }
 
-    private void IsOverlapping (ETrigger type)
+    private void SendToOverlapped (ETrigger type)
     {
         Collider2D overlapCollider = Physics2D.OverlapPoint (Camera.main.ScreenToWorldPoint (Input.mousePosition), UI_LAYER_MASK);
         if (overlapCollider != null) {

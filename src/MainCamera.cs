@@ -16,11 +16,10 @@ public class MainCamera : MonoSingleton<MainCamera>
 
         // Screens wider than 1.4 height/width use the anchor or pixel height; taller ones fit 11.5
         // world units across, e.g. 1080x1920 gives 11.5*1920/1080*0.5 ≈ 10.22.
-        if ((float) Screen.height / (float)Screen.width < 1.4f)
+        if ((float) Screen.height / Screen.width < 1.4f)
         {
-            // ESizeMode 0 is Proportional, which uses anchorHeight; otherwise the real screen
-            // height is used.
-            Camera.main.orthographicSize = ((int)_sizeMode == 0 ? anchorHeight : Screen.height) * 0.5f / pixelsToUnit;
+            // Proportional uses anchorHeight; otherwise the real screen height is used.
+            Camera.main.orthographicSize = (_sizeMode == ESizeMode.Proportional ? anchorHeight : Screen.height) * 0.5f / pixelsToUnit;
         }
         else
         {
@@ -35,7 +34,7 @@ public class MainCamera : MonoSingleton<MainCamera>
 	}
 
 
-    private void SetFieldOfWiev()
+    private void SetFieldOfView()
     {
         float height = Screen.height;
         float width = Screen.width;

@@ -64,8 +64,8 @@ public class NativeCommon : MonoSingleton<NativeCommon>
         }
     }
 
-    public void OnPurshase(){
-        Debug.Log("OnPurshase");
+    public void OnPurchase(){
+        Debug.Log("OnPurchase");
         // When the store isn't ready, this tap only retries initialization, and the player must
         // tap again to buy.
         if(InAppPurchasing.IsInitialized())
@@ -91,7 +91,7 @@ public class NativeCommon : MonoSingleton<NativeCommon>
             // Persisted so that NoAdsPurchased is true on later launches.
             SavingData.SetData("CounterSteps", _staticNoadsKey);
 
-            AppsFlyerObject.Instance.AFPurshase(product.Price);
+            AppsFlyerObject.Instance.AFPurchase(product.Price);
         }
     }
 

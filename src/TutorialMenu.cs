@@ -37,19 +37,18 @@ public class TutorialMenu : MonoBehaviour
     private void OnMusicUp ()
     {
         SoundController.Instance.MuteMusic = !SoundController.Instance.MuteMusic;
-        // Index 1 must be the music button and index 0 the sound button.
-        _muteButtons[1].UpdateSprite ();
+        _muteButtons[(int)MuteButton.EType.Music].UpdateSprite ();
     }
 
     private void OnSoundUp ()
     {
         SoundController.Instance.MuteSFX = !SoundController.Instance.MuteSFX;
-        _muteButtons[0].UpdateSprite ();
+        _muteButtons[(int)MuteButton.EType.SFX].UpdateSprite ();
     }
 
     private void OnAdsUp ()
     {
-        NativeCommon.Instance.OnPurshase();
+        NativeCommon.Instance.OnPurchase();
     }
 
     private void OnRestoreUp(){

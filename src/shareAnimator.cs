@@ -11,11 +11,11 @@ public class shareAnimator : MonoBehaviour
 
     public void shareAnimate()
     {
-        // Invoke finds ano by name, so renaming it silently disables the animation.
-        Invoke("ano", 0.01f);
+        // Invoke finds PlayShareAnimation by name, so renaming it silently disables the animation.
+        Invoke("PlayShareAnimation", 0.01f);
     }
 
-    void ano()
+    void PlayShareAnimation()
     {
         animanim.SetBool("go_share", true);
     }
