@@ -28,20 +28,20 @@ public class DebugMenu : Window
 	{
 		// The array order must match EItem, because index i receives the default of item i and
 		// each item then reports its own _item.
-		_debugItems[0].DefaultValue = MonoSingleton<Player>.Instance.CachedRigidbody2d.mass;
-		_debugItems[1].DefaultValue = MonoSingleton<Player>.Instance.CachedRigidbody2d.gravityScale;
+		_debugItems[(int)EItem.PlayerMass].DefaultValue = MonoSingleton<Player>.Instance.CachedRigidbody2d.mass;
+		_debugItems[(int)EItem.PlayerGravitationScale].DefaultValue = MonoSingleton<Player>.Instance.CachedRigidbody2d.gravityScale;
 		// This writes to sharedMaterial, so the change reaches every collider that uses the same
 		// material, not only the player.
-		_debugItems[2].DefaultValue = MonoSingleton<Player>.Instance.GetComponent<Collider2D>().sharedMaterial.friction;
-		_debugItems[3].DefaultValue = MonoSingleton<Player>.Instance.GetComponent<Collider2D>().sharedMaterial.bounciness;
-		_debugItems[4].DefaultValue = MonoSingleton<Player>.Instance.JumpForce;
-		_debugItems[5].DefaultValue = MonoSingleton<Player>.Instance.Torque;
+		_debugItems[(int)EItem.PlayerFriction].DefaultValue = MonoSingleton<Player>.Instance.GetComponent<Collider2D>().sharedMaterial.friction;
+		_debugItems[(int)EItem.PlayerBounciness].DefaultValue = MonoSingleton<Player>.Instance.GetComponent<Collider2D>().sharedMaterial.bounciness;
+		_debugItems[(int)EItem.PlayerJumpForce].DefaultValue = MonoSingleton<Player>.Instance.JumpForce;
+		_debugItems[(int)EItem.PlayerJumpTorque].DefaultValue = MonoSingleton<Player>.Instance.Torque;
 
-		_debugItems[6].DefaultValue = GeneratorValues.RING_MIN_GAP_X;
-		_debugItems[7].DefaultValue = GeneratorValues.RING_MAX_GAP_X;
-		_debugItems[8].DefaultValue = GeneratorValues.VELOCITY_MIN;
-		_debugItems[9].DefaultValue = GeneratorValues.VELOCITY_MAX;
-		_debugItems[10].DefaultValue = GeneratorValues.VELOCITY_STEP;
+		_debugItems[(int)EItem.RingGapMin].DefaultValue = GeneratorValues.RING_MIN_GAP_X;
+		_debugItems[(int)EItem.RingGapMax].DefaultValue = GeneratorValues.RING_MAX_GAP_X;
+		_debugItems[(int)EItem.GameplayVelocityMin].DefaultValue = GeneratorValues.VELOCITY_MIN;
+		_debugItems[(int)EItem.GameplayVelocityMax].DefaultValue = GeneratorValues.VELOCITY_MAX;
+		_debugItems[(int)EItem.GameplayVelocityStep].DefaultValue = GeneratorValues.VELOCITY_STEP;
 
 		// Fill is called only after every default has been assigned.
 		foreach (DebugItem debugItem in _debugItems)

@@ -38,6 +38,6 @@ public class Floor : Element
 	{
 		// The edge that faces the play area: half a height below the top part, half above the
 		// bottom part.
-		return _partsTransforms[(int) part].position.y + HalfSize.y/2*((int) part == 0 ? -1 : 1);
+		return _partsTransforms[(int) part].position.y + HalfSize.y/2*(part == EPart.Top ? -1 : 1);
 	}
 }

@@ -53,7 +53,7 @@ public class GUIController : MonoSingleton<GUIController>
 	{
 		get
 		{
-			return _guiCounters[0].Value;
+			return _guiCounters[(int)EGUI.Score].Value;
 		}
 	}
 
@@ -61,7 +61,7 @@ public class GUIController : MonoSingleton<GUIController>
 	{
 		get
 		{
-			return _guiCounters[1].Value;
+			return _guiCounters[(int)EGUI.Record].Value;
 		}
 	}
 
@@ -80,7 +80,7 @@ public class GUIController : MonoSingleton<GUIController>
 	{
 		get
 		{
-			return (MainMenu)_menus[0];
+			return (MainMenu)_menus[(int)EState.Main];
 		}
 	}
 
@@ -88,7 +88,7 @@ public class GUIController : MonoSingleton<GUIController>
 	{
 		get
 		{
-			return (TutorialMenu)_menus[1];
+			return (TutorialMenu)_menus[(int)EState.Tutorial];
 		}
 	}
 
@@ -96,7 +96,7 @@ public class GUIController : MonoSingleton<GUIController>
 	{
 		get
 		{
-			return (PlayersMenu)_menus[2];
+			return (PlayersMenu)_menus[(int)EState.Players];
 		}
 	}
 
@@ -105,27 +105,27 @@ public class GUIController : MonoSingleton<GUIController>
 		base.Init();
 
 		// Increasing by zero only formats and localizes the score text.
-		_guiCounters[0].Increase(0);
+		_guiCounters[(int)EGUI.Score].Increase(0);
 
 		int record = Saving.GetValue("Record");
 
-		_guiCounters[1].Increase(record);
+		_guiCounters[(int)EGUI.Record].Increase(record);
 		_menuRecord.SetValue(record, false);
 
-		((MushroomCounter)_guiCounters[2]).Increase(Saving.GetValue("Mushrooms"), Players.CurrentPrice);
+		((MushroomCounter)_guiCounters[(int)EGUI.Mushroom]).Increase(Saving.GetValue("Mushrooms"), Players.CurrentPrice);
 	}
 
 	private void Start()
 	{
-		SetCountersVisble(true);
+		SetCountersVisible(true);
 	}
 
 	public void OpenMain()
 	{
 		State = EState.Main;
-		((MushroomCounter)_guiCounters[2]).OnMainOpen();
+		((MushroomCounter)_guiCounters[(int)EGUI.Mushroom]).OnMainOpen();
 
-		SetCountersVisble(true);
+		SetCountersVisible(true);
 		MonoSingleton<Player>.Instance.SetVisible(true);
 		Main.Open();
 	}
@@ -151,7 +151,7 @@ public class GUIController : MonoSingleton<GUIController>
 			case EState.Players:
 			case EState.Info:
 			case EState.DebugSettings:
-				SetCountersVisble(false);
+				SetCountersVisible(false);
 				MonoSingleton<Player>.Instance.SetVisible(false);
 				// This casts _menus by the numeric value of State, so those menus must derive from
 				// Window.
@@ -170,10 +170,10 @@ public class GUIController : MonoSingleton<GUIController>
 
 		if (ShowedRecord)
 		{
-			_guiCounters[1].SetVisible(true);
+			_guiCounters[(int)EGUI.Record].SetVisible(true);
 		}
 
-		((MushroomCounter)_guiCounters[2]).OnStartGameplay();
+		((MushroomCounter)_guiCounters[(int)EGUI.Mushroom]).OnStartGameplay();
 		MonoSingleton<GameController>.Instance.OnStartGameplay();
 	}
 
@@ -198,11 +198,11 @@ public class GUIController : MonoSingleton<GUIController>
 		IncreaseValue(EGUI.Mushroom, -Players.CurrentPrice);
 
 		Players.UnlockPlayer(true, Players.OpenPlayers);
-		((MushroomCounter)_guiCounters[2]).Increase(0, Players.CurrentPrice);
+		((MushroomCounter)_guiCounters[(int)EGUI.Mushroom]).Increase(0, Players.CurrentPrice);
 
 		if (Players.AllOpen)
 		{
-			_guiCounters[2].SetVisible(false);
+			_guiCounters[(int)EGUI.Mushroom].SetVisible(false);
 		}
 
 		Main.ProcessBigButton(false);
@@ -213,13 +213,13 @@ public class GUIController : MonoSingleton<GUIController>
 		Main.OnConsumeReward(() => Main.ProcessBigButton(true), value);
 	}
 
-	private void SetCountersVisble(bool state)
+	private void SetCountersVisible(bool state)
 	{
-		_guiCounters[0].SetVisible(state);
+		_guiCounters[(int)EGUI.Score].SetVisible(state);
 
 		if (!Players.AllOpen)
 		{
-			_guiCounters[2].SetVisible(state);
+			_guiCounters[(int)EGUI.Mushroom].SetVisible(state);
 		}
 
 		if (ShowedRecord)
@@ -247,7 +247,7 @@ public class GUIController : MonoSingleton<GUIController>
 					SetRecord(newValue);
 
 					_flag.Show();
-					_guiCounters[1].SetVisible(false);
+					_guiCounters[(int)EGUI.Record].SetVisible(false);
 					_menuRecord.SetValue(newValue, true);
 				}
 
@@ -277,14 +277,12 @@ public class GUIController : MonoSingleton<GUIController>
 
 	private void SetRecord(int value)
 	{
-		const int IDX = 1;
-
 		if (value > Record)
 		{
 			// Resets to zero by subtracting the current value, then adds the new value, because
 			// GUICounter only supports Increase.
-			_guiCounters[IDX].Increase(-_guiCounters[IDX].Value);
-			_guiCounters[IDX].Increase(value);
+			_guiCounters[(int)EGUI.Record].Increase(-_guiCounters[(int)EGUI.Record].Value);
+			_guiCounters[(int)EGUI.Record].Increase(value);
 
 			Saving.SetValue("Record", Record);
 		}
@@ -302,7 +300,7 @@ public class GUIController : MonoSingleton<GUIController>
 	public void Reset()
 	{
 		IncreaseValue(EGUI.Mushroom, 0);
-		_guiCounters[1].SetVisible(false);
+		_guiCounters[(int)EGUI.Record].SetVisible(false);
 		_flag.Reset();
 		_menuRecord.Reset();
 		Main.Reset();

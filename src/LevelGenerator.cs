@@ -76,7 +76,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
     {
         // This is true on the 3rd, 6th, 9th… spawned ring. Ring.OnSpawn increments the number and
         // a reset sets it to 0.
-        get { return ((RingSpawnNumber >= 3) && (RingSpawnNumber % 3 == 0)); }
+        get { return ((RingSpawnNumber >= GeneratorValues.MUSHROOM_INTERVAL) && (RingSpawnNumber % GeneratorValues.MUSHROOM_INTERVAL == 0)); }
     }
 
     /// <summary>

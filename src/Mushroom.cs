@@ -50,17 +50,17 @@ public class Mushroom : MonoBehaviour
 			// Placed 35% of the way back from this ring toward the previous one; rings at X 10 and
 			// 4 give 7.9.
 			position.x = _ring.CachedTransform.position.x -
-						(_ring.CachedTransform.position.x - prevRing.CachedTransform.position.x )*0.35f;       
+						(_ring.CachedTransform.position.x - prevRing.CachedTransform.position.x )*GeneratorValues.MUSHROOM_COEF_X;       
 
             if (prevRing.CachedTransform.position.y < 0)
 			{
 				// The Y range runs between the two rings with some margin, and is chosen by which
 				// side of 0 the previous ring is on.
-				position.y = Random.Range(prevRing.CachedTransform.position.y + 1.33f, _ring.CachedTransform.position.y + 1f);
+				position.y = Random.Range(prevRing.CachedTransform.position.y + GeneratorValues.MUSHROOM_DIST_FROM_PREV_RING_Y, _ring.CachedTransform.position.y + GeneratorValues.MUSHROOM_DIST_FROM_NEXT_RING_Y);
 			}
 			else
 			{
-				position.y = Random.Range(_ring.CachedTransform.position.y - 1f, prevRing.CachedTransform.position.y - 1.33f);
+				position.y = Random.Range(_ring.CachedTransform.position.y - GeneratorValues.MUSHROOM_DIST_FROM_NEXT_RING_Y, prevRing.CachedTransform.position.y - GeneratorValues.MUSHROOM_DIST_FROM_PREV_RING_Y);
 			}
 		}
 

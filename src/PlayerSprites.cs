@@ -38,6 +38,6 @@ public class PlayerSprites : MonoSingleton<PlayerSprites>
     public void OnHit ()
     {
         if (Player.Number == MAIN_NUMBER)
-            Player.Instance.SetSprite (MainSprites (0, false));
+            Player.Instance.SetSprite (MainSprites (MAIN_NUMBER, false));
     }
 }

@@ -27,8 +27,7 @@ public class ButtonSound : MonoBehaviour
 public class SoundController : MonoSingleton<SoundController>
 {
     /// <summary>
-    /// Indexed by (int)ESound, so the array order must match the enum. Index 3 is Jump, which
-    /// JumpPitch relies on.
+    /// Indexed by (int)ESound, so the array order must match the enum.
     /// </summary>
     [SerializeField] private AudioSource[] _audioSources;
     [SerializeField] private AudioSource _musicSource;
@@ -59,8 +58,8 @@ public class SoundController : MonoSingleton<SoundController>
     private static bool _muteMusic;
 
     private float JumpPitch {
-        get { return _audioSources [3].pitch; }
-        set { _audioSources [3].pitch = value; }
+        get { return _audioSources [(int)ESound.Jump].pitch; }
+        set { _audioSources [(int)ESound.Jump].pitch = value; }
     }
 
     public bool MuteSFX {
