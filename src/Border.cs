@@ -23,7 +23,7 @@ public class Border : MonoBehaviour
 			// Moves the left box just outside the left edge of the view: half the world width plus
 			// half its own width, then shifted further by OffsetX.
 			_leftTransform.localPosition =
-				(Vector2) Vector2.left * (MonoSingleton<MainCamera>.Instance.HalfWorldSize.x + _leftTransform.localScale.x/2); 
+				Vector2.left * (MonoSingleton<MainCamera>.Instance.HalfWorldSize.x + _leftTransform.localScale.x/2); 
 			_leftTransform.localPosition += (Vector3) Vector2.left * OffsetX;
 			_leftTransform.localScale = new Vector2(_leftTransform.localScale.x, 
 				MonoSingleton<MainCamera>.Instance.WorldSize.y);

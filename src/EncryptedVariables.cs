@@ -47,9 +47,7 @@ public class EncryptedVariables
         /// <returns>Значение с учётом смещения</returns>
         public float GetValue()
         {
-            float value = (float)(this.value - offset);
-
-            return value;
+            return (float)(value - offset);
         }
 
         /// <summary>
@@ -119,9 +117,7 @@ public class EncryptedVariables
         public SafeInt(int value = 0)
         {
             // This is System.Random, not UnityEngine.Random. Next(-1000, 1000) gives -1000 to 999.
-            var ran = new Random();
-
-            offset = ran.Next(-1000, 1000);
+            offset = new Random().Next(-1000, 1000);
             
             // Int arithmetic is unchecked by default, so an overflow here wraps and the
             // subtraction in GetValue wraps back: int.MaxValue with offset 5 is still read back as
@@ -135,9 +131,7 @@ public class EncryptedVariables
         /// <returns>Значение с учётом смещения</returns>
         public int GetValue()
         {
-            int value = this.value - offset;
-
-            return value;
+            return value - offset;
         }
 
         /// <summary>

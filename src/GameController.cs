@@ -173,7 +173,7 @@ public class GameController : MonoSingleton<GameController>
     /// <returns></returns>
     private Player CreatePlayer()
     {
-        Player result = Instantiate(_playerPrefab) as Player;
+        Player result = Instantiate(_playerPrefab);
         result.CachedTransform.parent = transform;
 
         return result;

@@ -113,7 +113,7 @@ namespace Telbetor
                 {
                     if (onGDPRResult != null)
                     {
-                        onGDPRResult.Invoke(new OnGDPRResultArgs(i == (int)OnPromotionResultArgs.PromotionResultEnum.__PROMOTION_GDPR_ACCEPTED ? true : false));
+                        onGDPRResult.Invoke(new OnGDPRResultArgs(i == (int)OnPromotionResultArgs.PromotionResultEnum.__PROMOTION_GDPR_ACCEPTED));
                     }
                 }
 
